@@ -1,0 +1,9 @@
+namespace eLeReSConfigurator
+{
+	class RSSIPack
+	{
+		public RSSIPack()
+		{
+		}
+	}
+}
