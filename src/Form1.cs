@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO.Ports;
+using System.Configuration;
+using Microsoft.Win32;
 
 namespace eLeReSConfigurator
 {
@@ -34,5 +36,94 @@ namespace eLeReSConfigurator
         private delegate void setEbData(string text);
         private delegate void setATRadioControlsCallback(bool onoff);
         private delegate void setATControlsCallback(bool text);
+
+        public bool pingLock;
+        public bool px_enabled;
+        public string px_address, px_port, px_user;
+        public string vers = typeof(Form1).Assembly.GetName().Version.ToString();
+
+        public Form1()
+        {
+            InitializeComponent();
+            bool.TryParse(loadConfig("px_enabled"), out px_enabled);
+            px_address = loadConfig("px_address");
+            px_port = loadConfig("px_port");
+            px_user = loadConfig("px_user");
+        }
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            comboBox1.Items.AddRange(SerialPort.GetPortNames());
+            if (comboBox1.Items.Count > 0)
+                comboBox1.SelectedIndex = 0;
+        }
+
+        /// <summary>
+        /// The appSettings of the program's own .config file.
+        /// </summary>
+        private Configuration openConfig()
+        {
+            return ConfigurationManager.OpenExeConfiguration(typeof(Form1).Assembly.Location);
+        }
+
+        public string loadConfig(string key)
+        {
+            KeyValueConfigurationElement el = openConfig().AppSettings.Settings[key];
+            return el == null ? null : el.Value;
+        }
+
+        public void saveConfig(string key, string value)
+        {
+            Configuration config = openConfig();
+            config.AppSettings.Settings.Remove(key);
+            config.AppSettings.Settings.Add(key, value);
+            config.Save(ConfigurationSaveMode.Modified);
+        }
+
+        /// <summary>
+        /// A value under the current user's registry key of the program.
+        /// </summary>
+        public string loadConfigReg(string key)
+        {
+            using (RegistryKey rk = Registry.CurrentUser.OpenSubKey("Software\\eLeReSConfigurator"))
+            {
+                return rk == null ? null : rk.GetValue(key) as string;
+            }
+        }
+
+        /// <summary>
+        /// Opens the port named in the port box at the given baud rate.
+        /// </summary>
+        public bool openPort(SerialPort port, bool showError, int baud)
+        {
+            string name = comboBox1.Text.Trim();
+            try
+            {
+                port.PortName = name;
+                port.BaudRate = baud;
+                port.Open();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                if (showError)
+                    MsgUtils.MessageError(String.Format(ResManager.getLString("PORT_ERR"), name) + ex.Message);
+                return false;
+            }
+        }
+
+        public void closePort(SerialPort port)
+        {
+            if (port.IsOpen)
+                port.Close();
+        }
+
+        private void customRoundButton1_Click(object sender, EventArgs e)
+        {
+            closePort(serialPort1);
+            pingLock = true;
+            new FMW(this).ShowDialog(this);
+            pingLock = false;
+        }
     }
 }
