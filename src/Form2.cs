@@ -54,7 +54,7 @@ namespace eLeReSConfigurator
             try
             {
                 string adress = "http://firmware.example/eleres/fmw/firmware_db" + parF.mw.vers.Replace('.', '_').Replace(" ", "") + ".xml";
-                webClient.DownloadFile(adress, path + "\\firmwareVersions.xml");
+                webClient.DownloadFile(adress, Path.Combine(path, "firmwareVersions.xml"));
             }
             catch (Exception e1)
             {
@@ -67,7 +67,7 @@ namespace eLeReSConfigurator
             {
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 doc.XmlResolver = null;
-                doc.Load(path + "\\firmwareVersions.xml");
+                doc.Load(Path.Combine(path, "firmwareVersions.xml"));
 
                 XmlNode versions = doc.SelectSingleNode("/RendabexFirmwareVersions");
                 XmlNodeList root = versions.ChildNodes;
@@ -97,7 +97,7 @@ namespace eLeReSConfigurator
                 dataGridView1.Rows[0].Selected = true;
             }
 
-            System.IO.File.Delete(path + "\\firmwareVersions.xml");
+            System.IO.File.Delete(Path.Combine(path, "firmwareVersions.xml"));
         }
 
         private void Form2_Load(object sender, System.EventArgs e)

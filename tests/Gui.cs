@@ -1,35 +1,86 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
 namespace eLeReSConfigurator.Tests
 {
     /// <summary>
-    /// Runs the program's windows on one UI thread of their own, as Program.Main does.
+    /// Drives the program's windows, which run on a UI thread of their own as under Program.Main.
     /// </summary>
     static class Gui
     {
-        public static T Find<T>(int timeoutMs = 20000) where T : Form
+        const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
+        public static Form1 StartForm1(Action<Form1> setup = null)
+        {
+            Thread ui = new Thread(() =>
+            {
+                Form1 f = new Form1();
+                if (setup != null) setup(f);
+                Application.Run(f);
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.IsBackground = true;
+            ui.Start();
+            return Find<Form1>();
+        }
+
+        public static T Find<T>(Func<T, bool> match = null) where T : Form
+        {
+            T found = Until(() =>
+            {
+                try
+                {
+                    return Application.OpenForms.OfType<T>().LastOrDefault(f => f.IsHandleCreated && f.Visible && (match == null || match(f)));
+                }
+                catch (InvalidOperationException)
+                {
+                    return null;
+                }
+            });
+            Thread.Sleep(300);
+            return found;
+        }
+
+        public static T Until<T>(Func<T> f, int timeoutMs = 30000)
         {
             for (int i = 0; i < timeoutMs / 50; i++)
             {
-                foreach (Form f in Application.OpenForms)
-                    if (f is T && f.IsHandleCreated && f.Visible) return (T)f;
+                T v = f();
+                if (v != null && !v.Equals(false)) return v;
                 Thread.Sleep(50);
             }
-            throw new TimeoutException(typeof(T).Name + " did not open");
+            throw new TimeoutException(string.Join(" | ", Application.OpenForms.Cast<Form>().Select(x => x.Text + ":" + string.Join(",", x.Controls.Cast<Control>().Select(c => c.Text)))));
         }
 
         public static void On(Control c, Action a) { c.Invoke(a); }
 
-        public static T Field<T>(object o, string name)
+        public static T Get<T>(Control c, Func<T> f) { return (T)c.Invoke(f); }
+
+        /// <summary>
+        /// Clicks without waiting, since a click may open a modal dialog.
+        /// </summary>
+        public static void Click(Form f, string button)
         {
-            return (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
+            f.BeginInvoke(new Action(() => Field<Button>(f, button).PerformClick()));
         }
 
-        public static void Call(object o, string name, params object[] args)
+        public static void CloseAll()
         {
-            o.GetType().GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(o, args);
+            foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToArray())
+                f.Invoke(new Action(f.Close));
+        }
+
+        public static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, Any).GetValue(o);
+        }
+
+        public static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, Any).Invoke(o, args);
         }
     }
 }
