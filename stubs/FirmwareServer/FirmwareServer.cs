@@ -50,40 +50,44 @@ namespace FirmwareServerStub
             }
         }
 
+        /// <summary>
+        /// Answers the requests of one connection until the client closes it.
+        /// </summary>
         void Serve(TcpClient client)
         {
             using (client)
             using (NetworkStream ns = client.GetStream())
             {
                 StreamReader reader = new StreamReader(ns, Encoding.ASCII);
-                string[] request = (reader.ReadLine() ?? "").Split(' ');
-                string auth = null, line;
-                while (!string.IsNullOrEmpty(line = reader.ReadLine()))
+                string first;
+                while ((first = reader.ReadLine()) != null)
                 {
-                    if (line.StartsWith("Proxy-Authorization:", StringComparison.OrdinalIgnoreCase))
-                        auth = line.Substring(20).Trim();
+                    string[] request = first.Split(' ');
+                    string auth = null, line;
+                    while (!string.IsNullOrEmpty(line = reader.ReadLine()))
+                    {
+                        if (line.StartsWith("Proxy-Authorization:", StringComparison.OrdinalIgnoreCase))
+                            auth = line.Substring(20).Trim();
+                    }
+                    string url = request.Length > 1 ? request[1] : "";
+                    Console.WriteLine(url + (auth != null ? " (with credentials)" : ""));
+                    string name = url.StartsWith(BaseUrl) ? url.Substring(BaseUrl.Length) : null;
+                    if (credentials != null && auth != "Basic " + credentials)
+                        Reply(ns, "407 Proxy Authentication Required", "Proxy-Authenticate: Basic realm=\"firmware\"\r\n", new byte[0]);
+                    else if (name != null && name.StartsWith("firmware_db") && name.EndsWith(".xml"))
+                        Reply(ns, "200 OK", "Content-Type: text/xml\r\n", List());
+                    else if (name != null && name.EndsWith(".hex") && name.IndexOfAny(new[] { '/', '\\' }) < 0 && File.Exists(Path.Combine(dir, name)))
+                        Reply(ns, "200 OK", "", Encrypt(File.ReadAllBytes(Path.Combine(dir, name))));
+                    else
+                        Reply(ns, "404 Not Found", "", new byte[0]);
                 }
-                string url = request.Length > 1 ? request[1] : "";
-                Console.WriteLine(url + (auth != null ? " (with credentials)" : ""));
-                if (credentials != null && auth != "Basic " + credentials)
-                {
-                    Reply(ns, "407 Proxy Authentication Required", "Proxy-Authenticate: Basic realm=\"firmware\"\r\n", new byte[0]);
-                    return;
-                }
-                string name = url.StartsWith(BaseUrl) ? url.Substring(BaseUrl.Length) : null;
-                if (name != null && name.StartsWith("firmware_db") && name.EndsWith(".xml"))
-                    Reply(ns, "200 OK", "Content-Type: text/xml\r\n", List());
-                else if (name != null && name.EndsWith(".hex") && name.IndexOfAny(new[] { '/', '\\' }) < 0 && File.Exists(Path.Combine(dir, name)))
-                    Reply(ns, "200 OK", "", Encrypt(File.ReadAllBytes(Path.Combine(dir, name))));
-                else
-                    Reply(ns, "404 Not Found", "", new byte[0]);
             }
         }
 
         static void Reply(Stream s, string status, string headers, byte[] body)
         {
             byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\n" + headers +
-                "Content-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+                "Content-Length: " + body.Length + "\r\n\r\n");
             s.Write(head, 0, head.Length);
             s.Write(body, 0, body.Length);
         }
