@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO.Ports;
+using System.Collections.Generic;
+using System.Xml;
 using System.Configuration;
 using Microsoft.Win32;
 
@@ -124,6 +126,150 @@ namespace eLeReSConfigurator
             pingLock = true;
             new FMW(this).ShowDialog(this);
             pingLock = false;
+        }
+
+        private MemoryMap memoryMap = new MemoryMap();
+        private List<byte> received = new List<byte>();
+
+        private bool linkOpen()
+        {
+            return serialPort1.IsOpen || openPort(serialPort1, true, 57600);
+        }
+
+        // Read
+        private void customRoundButton2_Click(object sender, EventArgs e)
+        {
+            if (!pingLock && linkOpen())
+                serialPort1.Write("@ReAd#");
+        }
+
+        // Write: one packet for every setting
+        private void customRoundButton3_Click(object sender, EventArgs e)
+        {
+            if (pingLock || !linkOpen())
+                return;
+            for (int i = 0; i < (int)NMemoryVar.MAX; i++)
+            {
+                byte[] package = memoryMap.prepareVariablePackage((NMemoryVar)i);
+                serialPort1.Write(package, 0, package.Length);
+            }
+            label2.Text = ResManager.getLString("ST_WRITTEN");
+        }
+
+        // Save
+        private void customRoundButton4_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog sfd = new SaveFileDialog();
+            sfd.Filter = ResManager.getLString("XML_FILE") + " (*.xml)|*.xml";
+            if (sfd.ShowDialog() == DialogResult.OK)
+                saveSettings(sfd.FileName);
+        }
+
+        // Load
+        private void customRoundButton5_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog ofd = new OpenFileDialog();
+            ofd.Filter = ResManager.getLString("XML_FILE") + " (*.xml)|*.xml";
+            if (ofd.ShowDialog() != DialogResult.OK)
+                return;
+            try
+            {
+                loadSettings(ofd.FileName);
+            }
+            catch (Exception ex)
+            {
+                MsgUtils.MessageError(ex.Message);
+            }
+        }
+
+        private void saveSettings(string fileName)
+        {
+            memoryMap.rewriteMapToVariables();
+            XmlDocument doc = new XmlDocument();
+            doc.AppendChild(doc.CreateElement("eLeReSConfig"));
+            for (int i = 0; i < (int)NMemoryVar.MAX; i++)
+                memoryMap.varMap[i].addToXML(doc);
+            doc.Save(fileName);
+            label2.Text = String.Format(ResManager.getLString("ST_SAVED"), fileName);
+        }
+
+        private void loadSettings(string fileName)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(fileName);
+            for (int i = 0; i < (int)NMemoryVar.MAX; i++)
+            {
+                memoryMap.varMap[i].getFromXML(doc);
+                memoryMap.moveVariable2Map((NMemoryVar)i);
+            }
+            label2.Text = String.Format(ResManager.getLString("ST_LOADED"), fileName);
+        }
+
+        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        {
+            timer2.Enabled = checkBox1.Checked;
+        }
+
+        // Spectrum: ask for one sweep
+        private void timer2_Tick(object sender, EventArgs e)
+        {
+            if (pingLock)
+                return;
+            if (linkOpen())
+                serialPort1.Write("@ScAn#");
+            else
+                checkBox1.Checked = false;
+        }
+
+        // DataReceived never fires under mono, so the link is polled.
+        private void timer1_Tick(object sender, EventArgs e)
+        {
+            if (pingLock || !serialPort1.IsOpen || serialPort1.BytesToRead == 0)
+                return;
+            byte[] data = new byte[serialPort1.BytesToRead];
+            int n = serialPort1.Read(data, 0, data.Length);
+            Array.Resize(ref data, n);
+            processInput(data);
+        }
+
+        /// <summary>
+        /// Splits the bytes from the device into [type][payload][CRC lo][CRC hi]['#'] packets:
+        /// type 0xa0 carries the settings image, types 0 to 3 a spectrum slot.
+        /// </summary>
+        private void processInput(byte[] data)
+        {
+            received.AddRange(data);
+            while (received.Count > 0)
+            {
+                byte type = received[0];
+                int length = type == 0xa0 ? 256 : (type <= 3 ? 64 : -1);
+                if (length < 0)
+                {
+                    received.RemoveAt(0);
+                    continue;
+                }
+                if (received.Count < length + 4)
+                    return;
+                byte[] packet = received.GetRange(0, length + 4).ToArray();
+                received.RemoveRange(0, length + 4);
+                if (packet[length + 3] != '#' || !MemoryMap.checkCRC(packet))
+                {
+                    label2.Text = ResManager.getLString("ST_CRC");
+                    continue;
+                }
+                if (type == 0xa0)
+                {
+                    byte[] image = new byte[length];
+                    Array.Copy(packet, 1, image, 0, length);
+                    memoryMap.SetDefault(image);
+                    memoryMap.mapValid = true;
+                    label2.Text = ResManager.getLString("ST_READ");
+                }
+                else
+                {
+                    spectrumMonitor1.setPackage(packet);
+                }
+            }
         }
     }
 }

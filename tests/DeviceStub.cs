@@ -52,8 +52,9 @@ namespace eLeReSConfigurator.Tests
         public string Flash { get { return Path.Combine(Dir, "flash.bin"); } }
         public string Settings { get { return Path.Combine(Dir, "settings.bin"); } }
 
-        public DeviceStub(string options = "")
+        public DeviceStub(string options = "", byte[] settings = null)
         {
+            if (settings != null) File.WriteAllBytes(Settings, settings);
             string dev = Path.Combine(Dir, "dev");
             processes[0] = Start("socat", string.Format("pty,raw,echo=0,link={0} pty,raw,echo=0,link={1}", Port, dev), false);
             for (int i = 0; i < 100 && !(File.Exists(dev) && File.Exists(Port)); i++) Thread.Sleep(50);

@@ -15,6 +15,7 @@ namespace eLeReSConfigurator.Tests
 
         public static Form1 StartForm1(Action<Form1> setup = null)
         {
+            CloseAll();
             Thread ui = new Thread(() =>
             {
                 Form1 f = new Form1();
@@ -52,7 +53,7 @@ namespace eLeReSConfigurator.Tests
                 if (v != null && !v.Equals(false)) return v;
                 Thread.Sleep(50);
             }
-            throw new TimeoutException(string.Join(" | ", Application.OpenForms.Cast<Form>().Select(x => x.Text + ":" + string.Join(",", x.Controls.Cast<Control>().Select(c => c.Text)))));
+            throw new TimeoutException(string.Join(" | ", Application.OpenForms.Cast<Form>().Select(x => x.Text + ":" + (x.GetType().GetField("msgbox_text", Any) != null ? Field<string>(x, "msgbox_text") : "") + string.Join(",", x.Controls.Cast<Control>().Select(c => c.Text)))));
         }
 
         public static void On(Control c, Action a) { c.Invoke(a); }
