@@ -33,6 +33,11 @@ namespace BootLoader
             this.firmware = firmware;
         }
 
+        static FormatException LineError(string key, int index)
+        {
+            return new FormatException(String.Format(ResManager.getLString(key), index + 1));
+        }
+
         public void LoadFile(string sFilename)
         {
             string text = streamMode ? Encoding.ASCII.GetString(firmware) : File.ReadAllText(sFilename);
@@ -45,19 +50,19 @@ namespace BootLoader
                 if (line.Length == 0)
                     continue;
                 if (line[0] != ':' || line.Length < 11 || line.Length % 2 == 0)
-                    throw new FormatException(String.Format(ResManager.getLString("BL_HEX_FMT"), n + 1));
+                    throw LineError("BL_HEX_FMT", n);
                 byte[] rec = new byte[(line.Length - 1) / 2];
                 byte sum = 0;
                 for (int i = 0; i < rec.Length; i++)
                 {
                     if (!byte.TryParse(line.Substring(1 + 2 * i, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out rec[i]))
-                        throw new FormatException(String.Format(ResManager.getLString("BL_HEX_FMT"), n + 1));
+                        throw LineError("BL_HEX_FMT", n);
                     sum += rec[i];
                 }
                 if (rec[0] + 5 != rec.Length)
-                    throw new FormatException(String.Format(ResManager.getLString("BL_HEX_FMT"), n + 1));
+                    throw LineError("BL_HEX_FMT", n);
                 if (sum != 0)
-                    throw new FormatException(String.Format(ResManager.getLString("BL_HEX_CRC"), n + 1));
+                    throw LineError("BL_HEX_CRC", n);
 
                 HexFileLine hl = new HexFileLine();
                 hl.NumBytes = rec[0];

@@ -26,6 +26,7 @@ namespace DeviceStub
         string password = "x#2a", flashFile, settingsFile, spectrumFile;
         byte[] settings = new byte[256];
         byte[] flash = new byte[FlashSize];
+        MemoryVariable[] table = new MemoryMap().varMap;
         int flashLength;
         ushort crc;
         Random random = new Random();
@@ -127,7 +128,7 @@ namespace DeviceStub
         {
             byte[] off = { Read(), Read() };
             int offset = BitConverter.ToUInt16(off, 0);
-            MemoryVariable v = Array.Find(new MemoryMap().varMap, m => m != null && m.offset == offset);
+            MemoryVariable v = Array.Find(table, m => m != null && m.offset == offset);
             if (v == null)
             {
                 Console.WriteLine("write to unknown offset " + offset);
