@@ -44,6 +44,7 @@ namespace eLeReSConfigurator
             this.dataGridView1.MultiSelect = false;
             this.dataGridView1.Name = "dataGridView1";
             this.dataGridView1.ReadOnly = true;
+            this.dataGridView1.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dataGridView1.ShowEditingIcon = false;
             this.dataGridView1.Size = new System.Drawing.Size(732, 423);
             this.dataGridView1.TabIndex = 0;
@@ -106,7 +107,6 @@ namespace eLeReSConfigurator
             // 
             this.customRoundButton2.aa = false;
             this.customRoundButton2.BackColor = System.Drawing.Color.RoyalBlue;
-            this.customRoundButton2.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.customRoundButton2.ForeColor = System.Drawing.Color.Yellow;
             this.customRoundButton2.Location = new System.Drawing.Point(748, 12);
             this.customRoundButton2.Name = "customRoundButton2";
@@ -118,10 +118,10 @@ namespace eLeReSConfigurator
             // 
             // Form2
             // 
-            this.AcceptButton = this.customRoundButton1;
+            this.AcceptButton = this.customRoundButton2;
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.Color.Gray;
-            this.CancelButton = this.customRoundButton2;
+            this.CancelButton = this.customRoundButton1;
             this.ClientSize = new System.Drawing.Size(867, 435);
             this.ControlBox = false;
             this.Controls.Add(this.customRoundButton1);
