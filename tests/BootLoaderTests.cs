@@ -76,7 +76,7 @@ namespace eLeReSConfigurator.Tests
                 bl.AVRBootloaderDisconnect();
                 Wait(bl);
                 Assert.True(bl.Success);
-                for (int i = 0; i < 100 && !File.Exists(dev.Flash); i++) Thread.Sleep(50);
+                Gui.Until(() => File.Exists(dev.Flash));
                 Thread.Sleep(200);
                 Assert.Equal(data, File.ReadAllBytes(dev.Flash));
             }
