@@ -292,7 +292,7 @@ namespace BootLoader
                     Send((byte)p);
 
                     c = Receive(0);
-                    if (c == Password[1])
+                    if (Password.Length > 1 && c == Password[1])
                     {
                         signature = 1;
                     }
@@ -341,19 +341,19 @@ namespace BootLoader
             SendCommand((byte)eBootloaderCommands.SIGNATURE);
             _DeviceID = ReadVal();
 
-            if (_DeviceID == -1)
+            if (_DeviceID < 0)
                 return 1;
 
             SendCommand((byte)eBootloaderCommands.BUFFSIZE);
             Buffersize = ReadVal();
 
-            if (Buffersize == -1)
+            if (Buffersize < 0)
                 return 1;
 
             SendCommand((byte)eBootloaderCommands.USERFLASH);
             Flashsize = ReadVal();
 
-            if (Flashsize == -1)
+            if (Flashsize < 0)
                 return 1;
 
             if (Flashsize > MAXFLASH)

@@ -2,9 +2,10 @@
 // of the serial link on one end of a pseudo-terminal pair (socat), as the program expects it:
 // in application mode it answers @ReAd# with its settings image, stores write packets and answers
 // @ScAn# with one spectrum sweep; @ReSeT# enters its bootloader, which takes the password,
-// programs and verifies its flash image and writes that image to a file when START arrives.
+// programs and verifies its flash image and writes that image to a file when START arrives;
+// --fail makes its bootloader answer FAIL to one command code (hex).
 // Run under mono with stubs/libptyshim.so preloaded:
-//   mono Device.exe --port PATH [--password x#2a] [--flash FILE] [--settings FILE] [--spectrum FILE]
+//   mono Device.exe --port PATH [--password x#2a] [--flash FILE] [--settings FILE] [--spectrum FILE] [--fail 02]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,7 +28,7 @@ namespace DeviceStub
         byte[] settings = new byte[256];
         byte[] flash = new byte[FlashSize];
         MemoryVariable[] table = new MemoryMap().varMap;
-        int flashLength;
+        int flashLength, failCommand = -1;
         ushort crc;
         Random random = new Random();
 
@@ -44,6 +45,7 @@ namespace DeviceStub
                     case "--flash": d.flashFile = args[i + 1]; break;
                     case "--settings": d.settingsFile = args[i + 1]; break;
                     case "--spectrum": d.spectrumFile = args[i + 1]; break;
+                    case "--fail": d.failCommand = Convert.ToInt32(args[i + 1], 16); break;
                     default: throw new ArgumentException("unknown option " + args[i]);
                 }
             }
@@ -187,6 +189,11 @@ namespace DeviceStub
                 if (BlRead() != COMMAND)
                     continue;
                 byte cmd = BlRead();
+                if (cmd == failCommand)
+                {
+                    Send(FAIL);
+                    continue;
+                }
                 switch (cmd)
                 {
                     case COMMAND: Send(SUCCESS); break;
