@@ -69,7 +69,7 @@ namespace eLeReSConfigurator {
                 cs.Write(chunk, 0, readed);
                 start += readed;
             }
-            cs.Close();
+            try { cs.Close(); } catch (CryptographicException) { }
             ms.GetBuffer();
             firmware_dec = ms.ToArray();
             ms.Close();
@@ -98,6 +98,7 @@ namespace eLeReSConfigurator {
         }
 
         private void enab(bool e) {
+            if (InvokeRequired) { Invoke(new Action<bool>(enab), e); return; }
             customRoundButton1.Enabled = e;
             customRoundButton2.Enabled = e;
             radioButton1.Enabled = e;
@@ -140,10 +141,13 @@ namespace eLeReSConfigurator {
                     MyAVRBootloader.streamMode = true;
                 } else {
                     MsgUtils.MessageError("No source file from server selected!");
+                    this.Cursor = Cursors.Default;
+                    mw.closePort(serialPort1);
                     enab(true);
                     return;
                 }
             }
+            stopcounter = 0;
             timer2.Start();
             progressBar2.Value = 0;
             ts = new System.Threading.ThreadStart(ProgrammingThread);

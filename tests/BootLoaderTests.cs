@@ -4,6 +4,7 @@ using System.IO.Ports;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using BootLoader;
 using Xunit;
 
@@ -95,6 +96,54 @@ namespace eLeReSConfigurator.Tests
                 Wait(bl);
                 Assert.True(bl.Aborted);
                 Assert.False(bl.Success);
+            }
+        }
+
+        [Theory]
+        [InlineData("--password x", "x", true)]
+        [InlineData("--fail 02", "x#2a", false)]
+        public void ConnectTakesAOneCharacterPasswordAndFailsOnAFailedQuery(string device, string password, bool success)
+        {
+            using (DeviceStub dev = new DeviceStub(device))
+            using (SerialPort port = new SerialPort(dev.Port, 57600))
+            {
+                AVRBootLoader bl = Connect(port, password, false, null);
+                Wait(bl);
+                Assert.Equal(success, bl.Success);
+            }
+        }
+
+        [Fact]
+        public void AbortInTheFirmwareWindowGivesItsButtonsBack()
+        {
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                using (DeviceStub dev = new DeviceStub("--password s3cr"))
+                {
+                    string file = Path.Combine(dev.Dir, "fw.hex");
+                    File.WriteAllText(file, Hex(Firmware()));
+                    Form1 f1 = Gui.StartForm1();
+                    Gui.On(f1, () => Gui.Field<ComboBox>(f1, "comboBox1").Text = dev.Port);
+                    Gui.Click(f1, "customRoundButton1");
+                    FMW fmw = Gui.Find<FMW>();
+                    Control upload = Gui.Field<Control>(fmw, "customRoundButton2");
+                    Gui.On(fmw, () =>
+                    {
+                        Gui.Field<RadioButton>(fmw, "radioButton1").Checked = true;
+                        Gui.Field<TextBox>(fmw, "textBox1").Text = file;
+                    });
+                    Gui.Click(fmw, "customRoundButton2");
+                    Gui.Until(() => Gui.Get(fmw, () => !upload.Enabled));
+                    Thread.Sleep(1000);
+                    Gui.Click(fmw, "customRoundButton3");
+                    Gui.Until(() => Gui.Get(fmw, () => upload.Enabled));
+                    Gui.CloseAll();
+                }
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
             }
         }
 
