@@ -9,7 +9,7 @@ namespace eLeReSConfigurator {
             channels = values;
         }
 
-        public string ToString() {
+        public override string ToString() {
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < 16; i++) {
                 sb.Append(channels[i]);

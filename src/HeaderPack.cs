@@ -12,7 +12,7 @@ namespace eLeReSConfigurator
             h = values;
         }
 
-        public string ToString()
+        public override string ToString()
         {
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < 4; i++)

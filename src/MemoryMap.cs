@@ -14,7 +14,7 @@ namespace eLeReSConfigurator {
         }
 
         public NMemoryVar getMV(string profile, string key) {
-            string mv = key + "_" + profile;
+            string mv = profile == "" ? key : key + "_" + profile;
             NMemoryVar mvar = (NMemoryVar)Enum.Parse(typeof(NMemoryVar), mv);
             return mvar;
         }
@@ -106,7 +106,7 @@ namespace eLeReSConfigurator {
             dest[2] = offva[1];
             rewriteMapToVariables();
             if (getVariable(varName).dataType == "sbyte") {
-                dest[0] = (byte)getVariable(varName).sval;
+                dest[3] = (byte)getVariable(varName).sval;
             } else {
                 Array.Copy(getVariable(varName).value, 0, dest, 3, getVariable(varName).length);
             }

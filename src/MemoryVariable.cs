@@ -41,12 +41,11 @@ namespace eLeReSConfigurator
                     return value[0];
                 case "sbyte":
                     return sval;
-                // This reads only two bytes, although getFromXML stores "integer" as four. 70000
-                // is stored as 70 11 01 00 and reads back as 4464.
+                // getFromXML and setValue(int) store "integer" as four bytes, as for "int32".
                 case "integer":
                     try
                     {
-                        v = BitConverter.ToInt16(value, 0);
+                        v = BitConverter.ToInt32(value, 0);
                     }
                     catch (Exception)
                     {

@@ -9,7 +9,7 @@ namespace eLeReSConfigurator {
             pids = values;
         }
 
-        public string ToString() {
+        public override string ToString() {
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < 18; i++) {
                 sb.Append(pids[i]);

@@ -240,8 +240,8 @@ namespace eLeReSConfigurator
             //the first byte holds the float exponent
             int exponi = by4[0];
             // Rebiases the 8-bit exponent to 11 bits: 1023 - 127 = 896, so a stored 127 (2^0)
-            // becomes 1023.
-            int newExp = exponi + 896; //that's our exponent
+            // becomes 1023. Zero stays 0 and the all-ones of infinity and NaN become 2047.
+            int newExp = exponi == 0 ? 0 : exponi == 255 ? 2047 : exponi + 896; //that's our exponent
 
             Byte[] newBytesY = BitConverter.GetBytes(newExp);
             BitArray blaY = new BitArray(newBytesY);
@@ -252,9 +252,9 @@ namespace eLeReSConfigurator
             //now we have the 11 Bit exponent which we shall set at position 1-11 in the 64 bit double representation
             for (int i = 0; i < 11; i++)
             {
-                // blaY is in BitArray order, lowest bit first, so these 11 exponent bits are
-                // copied with their order reversed relative to the sign-first layout used here.
-                valDoubleBits[i + 1] = blaY[i + 2];
+                // blaY is in BitArray order, lowest bit first, so bit 10 goes first to match the
+                // sign-first layout used here.
+                valDoubleBits[i + 1] = blaY[10 - i];
             }
 
             string ts55 = ba2string(valDoubleBits);
