@@ -17,6 +17,13 @@ namespace eLeReSConfigurator {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            if (disposing && gr != null) {
+                gr.Dispose();
+                penBlack.Dispose();
+                penGreen.Dispose();
+                brushBlack.Dispose();
+                brushGreen.Dispose();
+            }
             base.Dispose(disposing);
         }
 

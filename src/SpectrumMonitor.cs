@@ -107,6 +107,14 @@ namespace eLeReSConfigurator {
         }
 
         /// <summary>
+        /// A repaint erases every bar, so the next tick draws them all again.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e) {
+            base.OnPaint(e);
+            Array.Clear(rssi_tab_old, 0, rssi_tab_old.Length);
+        }
+
+        /// <summary>
         /// A rising bar is drawn over. A falling bar needs its full column blacked out first.
         /// Updating old afterwards means unchanged bars cost nothing.
         /// </summary>
