@@ -138,12 +138,14 @@ namespace eLeReSConfigurator
 				return;
 			try
 			{
-				System.IO.Stream inStream = webClient.OpenRead(url);
-				MemoryStream ms = new MemoryStream();
-				CopyStream(inStream, ms);
-				inStream.Close();
-				parF.firmware = ms.ToArray();
-				ms.Close();
+				using (System.IO.Stream inStream = webClient.OpenRead(url))
+				{
+					MemoryStream ms = new MemoryStream();
+					CopyStream(inStream, ms);
+					inStream.Close();
+					parF.firmware = ms.ToArray();
+					ms.Close();
+				}
 			}
 			catch (Exception e1)
 			{
