@@ -123,10 +123,7 @@ namespace eLeReSConfigurator.Tests
                 {
                     string file = Path.Combine(dev.Dir, "fw.hex");
                     File.WriteAllText(file, Hex(Firmware()));
-                    Form1 f1 = Gui.StartForm1();
-                    Gui.On(f1, () => Gui.Field<ComboBox>(f1, "comboBox1").Text = dev.Port);
-                    Gui.Click(f1, "customRoundButton1");
-                    FMW fmw = Gui.Find<FMW>();
+                    FMW fmw = Gui.OpenFirmwareWindow(dev.Port);
                     Control upload = Gui.Field<Control>(fmw, "customRoundButton2");
                     Gui.On(fmw, () =>
                     {

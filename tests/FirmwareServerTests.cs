@@ -14,16 +14,13 @@ namespace eLeReSConfigurator.Tests
         /// </summary>
         static FMW OpenList(ServerStub srv, string port, string password)
         {
-            Form1 f1 = Gui.StartForm1(f =>
+            FMW fmw = Gui.OpenFirmwareWindow(port, f =>
             {
                 f.px_enabled = true;
                 f.px_address = "127.0.0.1";
                 f.px_port = srv.Port.ToString();
                 f.px_user = "bob";
             });
-            Gui.On(f1, () => Gui.Field<ComboBox>(f1, "comboBox1").Text = port);
-            Gui.Click(f1, "customRoundButton1");
-            FMW fmw = Gui.Find<FMW>();
             Gui.Click(fmw, "customRoundButton1");
             pwd p = Gui.Find<pwd>();
             Gui.On(p, () => Gui.Field<TextBox>(p, "textBox1").Text = password);

@@ -28,6 +28,17 @@ namespace eLeReSConfigurator.Tests
             return Find<Form1>();
         }
 
+        /// <summary>
+        /// Form1 with the port typed into its box > "Firmware update".
+        /// </summary>
+        public static FMW OpenFirmwareWindow(string port, Action<Form1> setup = null)
+        {
+            Form1 f1 = StartForm1(setup);
+            On(f1, () => Field<ComboBox>(f1, "comboBox1").Text = port);
+            Click(f1, "customRoundButton1");
+            return Find<FMW>();
+        }
+
         public static T Find<T>(Func<T, bool> match = null) where T : Form
         {
             T found = Until(() =>
