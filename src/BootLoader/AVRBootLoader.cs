@@ -175,7 +175,7 @@ namespace BootLoader
 			if (Tmp != 2) {
 				CrcSupported = true;
 			}
-			Tmp = CheckCrc();
+			CheckCrc();
 			if(ReadInfo() != 0)
 			{
 				_Busy = false;
@@ -285,7 +285,7 @@ namespace BootLoader
                     int p;
 
                     if (i < Password.Length)
-                        p = (int)Password[i];
+                        p = Password[i];
                     else
                         p = 255;
 
@@ -441,10 +441,10 @@ namespace BootLoader
                 byte dat = Data[nPos];
 
                 // handle escape characters
-                if(dat==0xA5 || dat==0x13) { // ascii XOFF == ESCAPE!
-                    buf[j++] = 0xA5;
-                    UpdateCrc(0xA5);	// Update CRC
-                    dat += 128;
+                if(dat==ESCAPE || dat==0x13) { // ascii XOFF == ESCAPE!
+                    buf[j++] = ESCAPE;
+                    UpdateCrc(ESCAPE);	// Update CRC
+                    dat += ESC_SHIFT;
                 }
 
                 buf[j++] = dat;
