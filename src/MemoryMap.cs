@@ -15,8 +15,7 @@ namespace eLeReSConfigurator {
 
         public NMemoryVar getMV(string profile, string key) {
             string mv = profile == "" ? key : key + "_" + profile;
-            NMemoryVar mvar = (NMemoryVar)Enum.Parse(typeof(NMemoryVar), mv);
-            return mvar;
+            return (NMemoryVar)Enum.Parse(typeof(NMemoryVar), mv);
         }
 
         public MemoryMap() {
@@ -72,12 +71,12 @@ namespace eLeReSConfigurator {
 
         }
         public void SetDefault(byte[] data) {
-            System.Array.Copy(data, memMap, data.Length);
+            Array.Copy(data, memMap, data.Length);
             rewriteMapToVariables();
         }
 
         public void rewriteMapToVariables() {
-            for (int i = 0; i < 38; i++) {
+            for (int i = 0; i < (int)NMemoryVar.MAX; i++) {
                 Array.Copy(memMap, varMap[i].offset, varMap[i].value, 0, varMap[i].length);
             }
         }
@@ -153,8 +152,7 @@ namespace eLeReSConfigurator {
             for (int i = 0; i < input.Length; i++) {
                 calc_crc += input[i];
             }
-            byte[] b1 = BitConverter.GetBytes(calc_crc);
-            return b1;
+            return BitConverter.GetBytes(calc_crc);
         }
 
     }

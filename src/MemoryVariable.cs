@@ -49,7 +49,7 @@ namespace eLeReSConfigurator
                     }
                     catch (Exception)
                     {
-                        v = (int)0;
+                        v = 0;
                     }
                     break;
                 case "int32":
@@ -59,7 +59,7 @@ namespace eLeReSConfigurator
                     }
                     catch (Exception)
                     {
-                        v = (int)0;
+                        v = 0;
                     }
                     break;
                 case "int16":
@@ -69,7 +69,7 @@ namespace eLeReSConfigurator
                     }
                     catch (Exception)
                     {
-                        v = (int)0;
+                        v = 0;
                     }
                     break;
                 case "uint16":
@@ -79,7 +79,7 @@ namespace eLeReSConfigurator
                     }
                     catch (Exception)
                     {
-                        v = (int)0;
+                        v = 0;
                     }
                     break;
                 case "string":
@@ -273,8 +273,7 @@ namespace eLeReSConfigurator
                     item.SetAttribute("length", this.length.ToString());
                     item.SetAttribute("dataType", this.dataType);
                     item.SetAttribute("id", this.varType.ToString());
-                    HeaderPack hp = (HeaderPack)this.getValue();
-                    item.InnerText = hp.ToString();
+                    item.InnerText = this.getValue().ToString();
                     settings.AppendChild(item);
                     break;
                 case "channels":
@@ -283,8 +282,7 @@ namespace eLeReSConfigurator
                     item.SetAttribute("length", this.length.ToString());
                     item.SetAttribute("dataType", this.dataType);
                     item.SetAttribute("id", this.varType.ToString());
-                    ChannelsPack cp = (ChannelsPack)this.getValue();
-                    item.InnerText = cp.ToString();
+                    item.InnerText = this.getValue().ToString();
                     settings.AppendChild(item);
                     break;
                 case "pids":
@@ -293,8 +291,7 @@ namespace eLeReSConfigurator
                     item.SetAttribute("length", this.length.ToString());
                     item.SetAttribute("dataType", this.dataType);
                     item.SetAttribute("id", this.varType.ToString());
-                    PidsPack pp= (PidsPack)this.getValue();
-                    item.InnerText = pp.ToString();
+                    item.InnerText = this.getValue().ToString();
                     settings.AppendChild(item);
                     break;
             }
