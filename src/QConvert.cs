@@ -41,8 +41,7 @@ namespace eLeReSConfigurator
             // Characters outside 7-bit ASCII become '?', so non-ASCII text does not survive a
             // round trip.
             ASCIIEncoding encoding = new ASCIIEncoding();
-            byte[] bytes = encoding.GetBytes(input);
-            return bytes;
+            return encoding.GetBytes(input);
         }
 
         /// <summary>
@@ -51,8 +50,7 @@ namespace eLeReSConfigurator
         public static String byte2str(byte[] input)
         {
             ASCIIEncoding encoding = new ASCIIEncoding();
-            string str = encoding.GetString(input);
-            return str;
+            return encoding.GetString(input);
         }
 
         /// <summary>
@@ -62,8 +60,7 @@ namespace eLeReSConfigurator
         {
             // Every byte becomes two uppercase hex digits joined by '-', so n bytes give 3n-1
             // characters, and an empty buffer gives an empty string.
-            string convertedString = BitConverter.ToString(input, 0);
-            return convertedString;
+            return BitConverter.ToString(input, 0);
 
         }
         /// <summary>
@@ -181,11 +178,11 @@ namespace eLeReSConfigurator
         public static byte Reverse(byte inByte)
         {
             byte btRet = 0;
-            byte btMask = (byte)0x80;
+            byte btMask = 0x80;
 
             // The loop runs once per mask position, 0x80 down to 0x01, and ends when the shift
             // leaves the mask at zero.
-            int idx = Convert.ToInt32((byte)btMask);
+            int idx = Convert.ToInt32(btMask);
 
             while (idx > 0)
             {
@@ -197,7 +194,7 @@ namespace eLeReSConfigurator
                     btRet |= 0x80;
                 /* If not, the result is overflow */
                 btMask = (byte)(btMask >> 1);
-                idx = Convert.ToInt32((byte)btMask);
+                idx = Convert.ToInt32(btMask);
             }
             return btRet;
         }
@@ -214,8 +211,6 @@ namespace eLeReSConfigurator
             valueByteArr[2] = inputData[offset + 2];
             valueByteArr[3] = inputData[offset + 3];
 
-            double retVal = 0.0f;
-            float tempF = BitConverter.ToSingle(valueByteArr, 0); //this is the float-test
             byte[] valDouble = new byte[8]; // 8 byte; alle bits
 
             BitArray valFloatBits = new BitArray(valueByteArr); //our 32 bit for float/4 byte
@@ -224,40 +219,31 @@ namespace eLeReSConfigurator
             // BitArray keeps bit 0 as the lowest bit of byte 0, so reversing puts the sign at
             // index 0 and the mantissa last, as the bits are normally written.
             BitArray valFloatBitsAdj = reverse(valFloatBits);
-            string tstss = ba2string(valFloatBits);
-            string tstss2 = ba2string(valFloatBitsAdj);
 
             valDoubleBits[0] = valFloatBitsAdj[0]; // this is the sign-bit
 
-            BitArray valDouble4BitsOK = new BitArray(8, false); //8 exponent bits; by BitArray-Init the bits are all false
+            BitArray floatExpBits = new BitArray(8, false); //8 exponent bits; by BitArray-Init the bits are all false
             for (int i = 1; i < 9; i++) //get bit 1 to 8
-                valDouble4BitsOK[i - 1] = valFloatBitsAdj[i];
+                floatExpBits[i - 1] = valFloatBitsAdj[i];
 
-            string ts4 = ba2string(valDouble4BitsOK);
             //convert the exponent bits to a byte-array
-            byte[] by4 = ba2Bytes(valDouble4BitsOK);
+            byte[] floatExpBytes = ba2Bytes(floatExpBits);
 
             //the first byte holds the float exponent
-            int exponi = by4[0];
+            int floatExp = floatExpBytes[0];
             // Rebiases the 8-bit exponent to 11 bits: 1023 - 127 = 896, so a stored 127 (2^0)
             // becomes 1023. Zero stays 0 and the all-ones of infinity and NaN become 2047.
-            int newExp = exponi == 0 ? 0 : exponi == 255 ? 2047 : exponi + 896; //that's our exponent
+            int newExp = floatExp == 0 ? 0 : floatExp == 255 ? 2047 : floatExp + 896; //that's our exponent
 
-            Byte[] newBytesY = BitConverter.GetBytes(newExp);
-            BitArray blaY = new BitArray(newBytesY);
-
-            string ts444 = ba2string(blaY);
-
+            BitArray newExpBits = new BitArray(BitConverter.GetBytes(newExp));
 
             //now we have the 11 Bit exponent which we shall set at position 1-11 in the 64 bit double representation
             for (int i = 0; i < 11; i++)
             {
-                // blaY is in BitArray order, lowest bit first, so bit 10 goes first to match the
-                // sign-first layout used here.
-                valDoubleBits[i + 1] = blaY[10 - i];
+                // newExpBits is in BitArray order, lowest bit first, so bit 10 goes first to match
+                // the sign-first layout used here.
+                valDoubleBits[i + 1] = newExpBits[10 - i];
             }
-
-            string ts55 = ba2string(valDoubleBits);
 
             //OK, now let's rearrange the leftover bits ...
             for (int i = 0; i < 23; i++)
@@ -272,9 +258,7 @@ namespace eLeReSConfigurator
             valDoubleBits = reverse(valDoubleBits);
             valDoubleBits.CopyTo(valDouble, 0);
 
-            retVal = BitConverter.ToDouble(valDouble, 0);
-
-            return retVal;
+            return BitConverter.ToDouble(valDouble, 0);
         }
     }
 }
