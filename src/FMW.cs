@@ -20,8 +20,7 @@ namespace eLeReSConfigurator {
         public FMW(Form1 par) {
             InitializeComponent();
             mw = par;
-            string path = mw.loadConfig("lastFileUsed");
-            textBox1.Text = path;
+            textBox1.Text = mw.loadConfig("lastFileUsed");
         }
         private void customRoundButton1_Click(object sender, EventArgs e) {
             if (radioButton1.Checked) {
@@ -60,17 +59,16 @@ namespace eLeReSConfigurator {
             byte[] chunk = new byte[100];
             Int64 start = 0;
             Int64 length = stream.Length;
-            int readed;
+            int read;
 
             DES des = new DESCryptoServiceProvider();
             CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(Key, IV), CryptoStreamMode.Write);
             while (start < length) {
-                readed = stream.Read(chunk, 0, 100);
-                cs.Write(chunk, 0, readed);
-                start += readed;
+                read = stream.Read(chunk, 0, 100);
+                cs.Write(chunk, 0, read);
+                start += read;
             }
             try { cs.Close(); } catch (CryptographicException) { }
-            ms.GetBuffer();
             firmware_dec = ms.ToArray();
             ms.Close();
             stream.Close();
@@ -82,8 +80,7 @@ namespace eLeReSConfigurator {
             for (int i = 0; i < result.Length; i++) {
                 sb.Append(result[i].ToString("x2"));
             }
-            string c1 = crc;
-            if (!c1.ToUpper().Equals(sb.ToString().ToUpper())) {
+            if (!crc.ToUpper().Equals(sb.ToString().ToUpper())) {
                 MessageBox.Show(ResManager.getLString("BL_CRC_INVALID"),ResManager.getLString("ERROR"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 mw.pingLock = false;
                 fw_ok = false;
@@ -180,46 +177,46 @@ namespace eLeReSConfigurator {
                 return;
             }
 
-            BootLoader.AVRBootLoader.ProgressChangedEventHandler EventHandler = new BootLoader.AVRBootLoader.ProgressChangedEventHandler(ProgressProgrammieren);
-            MyAVRBootloader.ProgressChanged += (EventHandler);
+            BootLoader.AVRBootLoader.ProgressChangedEventHandler progressHandler = new BootLoader.AVRBootLoader.ProgressChangedEventHandler(ProgressProgrammieren);
+            MyAVRBootloader.ProgressChanged += progressHandler;
             MyAVRBootloader.AvrBootloaderProgram(sFilename);
             while (MyAVRBootloader.Busy) {
                 System.Threading.Thread.Sleep(100);
             }
             if (MyAVRBootloader.Aborted) {
-                MyAVRBootloader.ProgressChanged -=EventHandler;
+                MyAVRBootloader.ProgressChanged -= progressHandler;
                 ProgrammingThreadFinished();
                 enab(true);
                 return;
             }
             if (!MyAVRBootloader.Success) {
-                MyAVRBootloader.ProgressChanged -= EventHandler;
+                MyAVRBootloader.ProgressChanged -= progressHandler;
                 MsgUtils.MessageError(ResManager.getLString("BL_PROG_ERR") + ResManager.getLString("BL_WARN_CORR"));
                 ProgrammingThreadFinished();
                 enab(true);
                 return;
             }
-            MyAVRBootloader.ProgressChanged -= EventHandler;
-            EventHandler = new BootLoader.AVRBootLoader.ProgressChangedEventHandler(ProgressUeberpruefen);
-            MyAVRBootloader.ProgressChanged += (EventHandler);
+            MyAVRBootloader.ProgressChanged -= progressHandler;
+            progressHandler = new BootLoader.AVRBootLoader.ProgressChangedEventHandler(ProgressUeberpruefen);
+            MyAVRBootloader.ProgressChanged += progressHandler;
             MyAVRBootloader.AvrBootloaderVerify(sFilename);
             while (MyAVRBootloader.Busy) {
                 System.Threading.Thread.Sleep(100);
             }
             if (MyAVRBootloader.Aborted) {
-                MyAVRBootloader.ProgressChanged -= EventHandler;
+                MyAVRBootloader.ProgressChanged -= progressHandler;
                 ProgrammingThreadFinished();
                 enab(true);
                 return;
             }
             if (!MyAVRBootloader.Success) {
-                MyAVRBootloader.ProgressChanged -= EventHandler;
+                MyAVRBootloader.ProgressChanged -= progressHandler;
                 MsgUtils.MessageError(ResManager.getLString("BL_VER_ERR") + ResManager.getLString("BL_WARN_CORR"));
                 ProgrammingThreadFinished();
                 enab(true);
                 return;
             }
-            MyAVRBootloader.ProgressChanged -= EventHandler;
+            MyAVRBootloader.ProgressChanged -= progressHandler;
             MyAVRBootloader.AVRBootloaderDisconnect();
             while (MyAVRBootloader.Busy) {
                 System.Threading.Thread.Sleep(100);
@@ -259,10 +256,10 @@ namespace eLeReSConfigurator {
         private void ProgressProgrammieren(int nProgress) {
             if (progressBar2.InvokeRequired) {
                 BootLoader.AVRBootLoader.ProgressChangedEventHandler e = new BootLoader.AVRBootLoader.ProgressChangedEventHandler(ProgressProgrammieren);
-                progressBar2.BeginInvoke(e, new object[] { (nProgress) });
+                progressBar2.BeginInvoke(e, new object[] { nProgress });
             } else {
                 label112.Text = "Loading " + nProgress.ToString() + "%";
-                progressBar2.Value = (nProgress);
+                progressBar2.Value = nProgress;
                 progressBar2.Refresh();
                 started = true;
             }
@@ -271,10 +268,10 @@ namespace eLeReSConfigurator {
         private void ProgressUeberpruefen(int nProgress) {
             if (progressBar2.InvokeRequired) {
                 BootLoader.AVRBootLoader.ProgressChangedEventHandler e = new BootLoader.AVRBootLoader.ProgressChangedEventHandler(ProgressUeberpruefen);
-                progressBar2.BeginInvoke(e, new object[] { (nProgress) });
+                progressBar2.BeginInvoke(e, new object[] { nProgress });
             } else {
                 label112.Text = "Verification " + nProgress.ToString() + "%";
-                progressBar2.Value = (nProgress);
+                progressBar2.Value = nProgress;
                 progressBar2.Refresh();
             }
         }

@@ -53,8 +53,8 @@ namespace eLeReSConfigurator
                 return;
             try
             {
-                string adress = "http://firmware.example/eleres/fmw/firmware_db" + parF.mw.vers.Replace('.', '_').Replace(" ", "") + ".xml";
-                webClient.DownloadFile(adress, Path.Combine(path, "firmwareVersions.xml"));
+                string address = "http://firmware.example/eleres/fmw/firmware_db" + parF.mw.vers.Replace('.', '_').Replace(" ", "") + ".xml";
+                webClient.DownloadFile(address, Path.Combine(path, "firmwareVersions.xml"));
             }
             catch (Exception e1)
             {
