@@ -58,7 +58,7 @@ namespace eLeReSConfigurator {
             this.Name = "SpectrumMonitor";
             this.Size = new System.Drawing.Size(587, 197);
             this.Load += new System.EventHandler(this.SpectrumMonitor_Load);
-            this.DoubleClick += new System.EventHandler(this.button1_Click);
+            this.DoubleClick += new System.EventHandler(this.SpectrumMonitor_DoubleClick);
             this.ResumeLayout(false);
 
         }

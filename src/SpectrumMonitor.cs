@@ -46,8 +46,7 @@ namespace eLeReSConfigurator {
         }
 
         int p0, p1;
-        public void setPackage(byte[] package,int poffx){
-            int poff= poffx;
+        public void setPackage(byte[] package,int poff){
             // Only slots 0 and 1 raise arrival flags. Slots 2 and 3 are buffered but never trigger
             // publishing.
             switch (poff)
@@ -152,12 +151,10 @@ namespace eLeReSConfigurator {
                 h -= y + h - (this.Height - yMargin);
             }
             // Bars are 4 px wide on a 6 px pitch from x = 15, so channel 10 starts at x = 75.
-            Rectangle pos = new Rectangle((int)(i * 6f) + xMargin, y, 4, h);
-            
-            return pos;
+            return new Rectangle(i * 6 + xMargin, y, 4, h);
         }
 
-        private void button1_Click(object sender, EventArgs e) {
+        private void SpectrumMonitor_DoubleClick(object sender, EventArgs e) {
         }
 
         int j;
