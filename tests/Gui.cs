@@ -13,7 +13,10 @@ namespace eLeReSConfigurator.Tests
     {
         const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
-        public static Form1 StartForm1(Action<Form1> setup = null)
+        /// <summary>
+        /// Form1 with the port typed into its box.
+        /// </summary>
+        public static Form1 StartForm1(string port, Action<Form1> setup = null)
         {
             CloseAll();
             Thread ui = new Thread(() =>
@@ -25,7 +28,9 @@ namespace eLeReSConfigurator.Tests
             ui.SetApartmentState(ApartmentState.STA);
             ui.IsBackground = true;
             ui.Start();
-            return Find<Form1>();
+            Form1 f1 = Find<Form1>();
+            On(f1, () => Field<ComboBox>(f1, "comboBox1").Text = port);
+            return f1;
         }
 
         /// <summary>
@@ -33,8 +38,7 @@ namespace eLeReSConfigurator.Tests
         /// </summary>
         public static FMW OpenFirmwareWindow(string port, Action<Form1> setup = null)
         {
-            Form1 f1 = StartForm1(setup);
-            On(f1, () => Field<ComboBox>(f1, "comboBox1").Text = port);
+            Form1 f1 = StartForm1(port, setup);
             Click(f1, "customRoundButton1");
             return Find<FMW>();
         }

@@ -30,20 +30,13 @@ namespace eLeReSConfigurator.Tests
             return Gui.Get(f, () => Gui.Field<MemoryMap>(f, "memoryMap").memMap.Take(256).ToArray());
         }
 
-        static Form1 Start(string port)
-        {
-            Form1 f = Gui.StartForm1();
-            Gui.On(f, () => Gui.Field<ComboBox>(f, "comboBox1").Text = port);
-            return f;
-        }
-
         [Fact]
         public void ReadSaveEditLoadAndWriteThroughTheDevice()
         {
             byte[] image = Image();
             using (DeviceStub dev = new DeviceStub("", image))
             {
-                Form1 f = Start(dev.Port);
+                Form1 f = Gui.StartForm1(dev.Port);
                 Gui.Click(f, "customRoundButton2");
                 Gui.Until(() => Map(f).SequenceEqual(image));
 
@@ -70,7 +63,7 @@ namespace eLeReSConfigurator.Tests
             byte[] good = Packet(0xa0, image);
             byte[] bad = Packet(0xa0, new byte[256]);
             bad[100] = 1;
-            Form1 f = Start("");
+            Form1 f = Gui.StartForm1("");
             Gui.On(f, () =>
             {
                 Gui.Call(f, "processInput", new byte[] { 0x55 }.Concat(good.Take(100)).ToArray());
@@ -91,7 +84,7 @@ namespace eLeReSConfigurator.Tests
             File.WriteAllBytes(file, sweep);
             using (DeviceStub dev = new DeviceStub("--spectrum " + file))
             {
-                Form1 f = Start(dev.Port);
+                Form1 f = Gui.StartForm1(dev.Port);
                 Gui.On(f, () => Gui.Field<CheckBox>(f, "checkBox1").Checked = true);
                 SpectrumMonitor sm = Gui.Field<SpectrumMonitor>(f, "spectrumMonitor1");
                 Gui.Until(() => Gui.Get(f, () => Gui.Field<byte[]>(sm, "rssi_tab").SequenceEqual(sweep)));
